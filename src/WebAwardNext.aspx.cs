@@ -73,6 +73,7 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
             else
             {
                 myConnection.Open();   //打开数据库由于连接共享池的原因要手动关闭
+                WinNoRowDelete(Request.Form["DelWinNoRow"]);
                 DataShow();
                 myConnection.Close();     //关闭数据库
             }
@@ -262,6 +263,34 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
         }
         myDataSet.Clear();
         myDataSet.Dispose();
+    }
+
+    /// <summary>
+    /// The schedule list's 删除 link (del_WinNoRow) posts the row's SysId back in DelWinNoRow. That
+    /// row of the administrator's company is deleted before the list is drawn again.
+    /// </summary>
+    private void WinNoRowDelete(string vSysId)
+    {
+        string strsql = "";
+        if (string.IsNullOrEmpty(vSysId))
+        {
+            return;
+        }
+        switch (Request.QueryString["gt"].ToLower())
+        {
+            case "d3":
+                strsql = "DELETE FROM D3NoDate WHERE CoNo = ? and SysId = ?";
+                break;
+            case "p3":
+                strsql = "DELETE FROM P3NoDate WHERE CoNo = ? and SysId = ?";
+                break;
+            default:
+                return;
+        }
+        OleDbCommand myCommand = new OleDbCommand(strsql, myConnection);
+        myCommand.Parameters.AddWithValue("?", Session["CoNo"].ToString());
+        myCommand.Parameters.AddWithValue("?", vSysId);
+        myCommand.ExecuteNonQuery();
     }
 
     protected void ButData_Click(object sender, EventArgs e)

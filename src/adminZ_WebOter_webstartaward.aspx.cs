@@ -391,8 +391,8 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
             }          
             System.Data.OleDb.OleDbCommand myCommand3 = new OleDbCommand(strSelect, myConnection);
             myCommand3.Parameters.AddWithValue("@CoNo", Session["CoNo"].ToString());
-            // The draw number comes from the "D3winno" session value for both games.
-            myCommand3.Parameters.AddWithValue("@TmNo", Session["D3winno"].ToString());
+            // The draw number comes from the game's own session value, "d3winno" or "p3winno".
+            myCommand3.Parameters.AddWithValue("@TmNo", Session[Request.QueryString["gt"].ToLower() + "winno"].ToString());
             myCommand3.Transaction = MyTrans;
             // Run with ExecuteReader even though it is a delete, and the reader is never closed.
             myCommand3.ExecuteReader();
