@@ -9,31 +9,11 @@ using System.Data.OleDb;
 public class ClsTmWinMoneyCompute
 {
     private OleDbConnection mConnection;
-    private string mTmWinNo;
-    private string mCoNo;
-    private string mAdminId;
-    private string mGameType;
 
-    public string TmWinNo
-    {
-        get { return mTmWinNo; }
-        set { mTmWinNo = value; }
-    }
-    public string CoNo
-    {
-        get { return mCoNo; }
-        set { mCoNo = value; }
-    }
-    public string AdminId
-    {
-        get { return mAdminId; }
-        set { mAdminId = value; }
-    }
-    public string GameType
-    {
-        get { return mGameType; }
-        set { mGameType = value; }
-    }
+    public string TmWinNo { get; set; }
+    public string CoNo { get; set; }
+    public string AdminId { get; set; }
+    public string GameType { get; set; }
     public OleDbConnection SetMyConnection
     {
         set { mConnection = value; }
@@ -48,14 +28,14 @@ public class ClsTmWinMoneyCompute
     /// </summary>
     public bool WinMoney_Compute()
     {
-        string vTable = mGameType.ToLower() == "p3" ? "P3" : "D3";
+        string vTable = GameType.ToLower() == "p3" ? "P3" : "D3";
         OleDbTransaction vTrans = mConnection.BeginTransaction(IsolationLevel.Serializable);
         try
         {
             OleDbCommand vCommand = new OleDbCommand("SELECT TmZma, TmZmb, TmZmc, TmZmSum, TmZmAXa, TmZmBXa, TmZmCXa FROM " + vTable + "NoWin WHERE CoNo = ? and tmwinno = ? and WinState = 1", mConnection);
             vCommand.Transaction = vTrans;
-            vCommand.Parameters.AddWithValue("?", mCoNo);
-            vCommand.Parameters.AddWithValue("?", mTmWinNo);
+            vCommand.Parameters.AddWithValue("?", CoNo);
+            vCommand.Parameters.AddWithValue("?", TmWinNo);
             OleDbDataReader vReader = vCommand.ExecuteReader();
             string[] vDrawValue = null;
             if (vReader.Read())
@@ -79,8 +59,8 @@ public class ClsTmWinMoneyCompute
 
             vCommand = new OleDbCommand("SELECT sysid, TmClassId, tmnoValue FROM " + vTable + "Win WHERE CoNo = ? and tmDateNo = ? and ManageDelete = 0 and manageover = 0", mConnection);
             vCommand.Transaction = vTrans;
-            vCommand.Parameters.AddWithValue("?", mCoNo);
-            vCommand.Parameters.AddWithValue("?", mTmWinNo);
+            vCommand.Parameters.AddWithValue("?", CoNo);
+            vCommand.Parameters.AddWithValue("?", TmWinNo);
             vReader = vCommand.ExecuteReader();
             Dictionary<string, bool> vBets = new Dictionary<string, bool>();
             while (vReader.Read())
@@ -102,8 +82,8 @@ public class ClsTmWinMoneyCompute
 
             vCommand = new OleDbCommand("UPDATE " + vTable + "NoWin SET WinState = 2, Manageid = ?, ManageDate = Now() WHERE CoNo = ?", mConnection);
             vCommand.Transaction = vTrans;
-            vCommand.Parameters.AddWithValue("?", mAdminId);
-            vCommand.Parameters.AddWithValue("?", mCoNo);
+            vCommand.Parameters.AddWithValue("?", AdminId);
+            vCommand.Parameters.AddWithValue("?", CoNo);
             vCommand.ExecuteNonQuery();
             vTrans.Commit();
             return true;

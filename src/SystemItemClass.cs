@@ -7,8 +7,6 @@ using System.Web.UI;
 /// </summary>
 public class SystemItemClass
 {
-    private string mSqlConn;
-
     public SystemItemClass()
     {
     }
@@ -17,11 +15,7 @@ public class SystemItemClass
     {
     }
 
-    public string SqlConn
-    {
-        get { return mSqlConn; }
-        set { mSqlConn = value; }
-    }
+    public string SqlConn { get; set; }
 
     /// <summary>
     /// True when the session holds an administrator who is still in the AdminUser table of the
@@ -31,7 +25,7 @@ public class SystemItemClass
     {
         if (vPage.Session["AdminId"] != null)
         {
-            OleDbConnection vConnection = new OleDbConnection(mSqlConn);
+            OleDbConnection vConnection = new OleDbConnection(SqlConn);
             vConnection.Open();
             OleDbCommand vCommand = new OleDbCommand("SELECT count(*) FROM AdminUser WHERE AdminId = ? and CoNo = ?", vConnection);
             vCommand.Parameters.AddWithValue("?", vPage.Session["AdminId"].ToString());

@@ -71,8 +71,8 @@ public sealed class SiteFixture : IDisposable
 
     public void Dispose()
     {
-        mSite.Kill(true);
-        mSite.WaitForExit();
+        Process.Start("kill", new[] { "-TERM", mSite.Id.ToString() }).WaitForExit();
+        if (!mSite.WaitForExit(10000)) mSite.Kill(true);
         Directory.Delete(Root, true);
     }
 }
