@@ -104,7 +104,6 @@ namespace System.Data.OleDb
     public sealed class OleDbCommand
     {
         internal readonly SqliteCommand Inner;
-        private OleDbTransaction mTransaction;
 
         public OleDbCommand(string cmdText, OleDbConnection connection)
         {
@@ -116,8 +115,7 @@ namespace System.Data.OleDb
 
         public OleDbTransaction Transaction
         {
-            get { return mTransaction; }
-            set { mTransaction = value; Inner.Transaction = value == null ? null : value.Inner; }
+            set { Inner.Transaction = value == null ? null : value.Inner; }
         }
 
         public OleDbDataReader ExecuteReader()
