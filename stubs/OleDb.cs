@@ -28,6 +28,17 @@ namespace System.Data.OleDb
         }
     }
 
+    /// <summary>Access's IsDate(): whether the value reads back as a date the way the pages read dates (DateTime.TryParse); false for NULL and ''.</summary>
+    [SqliteFunction(Name = "IsDate", Arguments = 1, FuncType = FunctionType.Scalar)]
+    public sealed class OleDbIsDateFunction : SqliteFunction
+    {
+        public override object Invoke(object[] args)
+        {
+            DateTime vDate;
+            return DateTime.TryParse(Convert.ToString(args[0]), out vDate) ? 1 : 0;
+        }
+    }
+
     public sealed class OleDbConnection
     {
         internal readonly SqliteConnection Inner;
@@ -35,6 +46,7 @@ namespace System.Data.OleDb
         static OleDbConnection()
         {
             SqliteFunction.RegisterFunction(typeof(OleDbNowFunction));
+            SqliteFunction.RegisterFunction(typeof(OleDbIsDateFunction));
         }
 
         public OleDbConnection(string connectionString)

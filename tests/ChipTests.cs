@@ -55,7 +55,7 @@ public sealed class ChipTests(SiteFixture site)
     }
 
     [Fact]
-    public void EditChipShowsTheBetAndItsClassTypesThenSavesIt()
+    public void EditChipShowsTheBetAndItsClassTypesRefusesAnAmountThatIsNoNumberThenSavesIt()
     {
         site.Sql(Bet("P3", 950, 0, 10, "C01", "C01"));
         Browser vBrowser = site.Browser();
@@ -65,6 +65,9 @@ public sealed class ChipTests(SiteFixture site)
         Assert.Equal(10, Regex.Matches(vBrowser.Html, "<option[^>]*>百位\\d</option>").Count);
         Assert.Contains("<option selected=\"selected\" value=\"21\">百位1</option>", vBrowser.Html);
         Assert.Equal("0.1.2.3.4.5.6.7.8.9.", vBrowser.Field("TxtItemValue"));
+        vBrowser.Click("ButData", ("SelectTm", "25"), ("TxttmnoMemo", "百位5"), ("Txttmwinje", "abc"), ("TxttmnoValue", "5"));
+        Assert.Contains("alert('提示信息！", vBrowser.Html);
+        Assert.Equal("21|百位1|10.0|1|0", site.Sql("SELECT TmTypeId, tmnoMemo, tmje, tmnoValue, TmTypeFs FROM P3Win WHERE sysid = 950"));
         vBrowser.Click("ButData", ("SelectTm", "25"), ("TxttmnoMemo", "百位5"), ("Txttmwinje", "20"), ("TxttmnoValue", "5"));
         Assert.Contains("alert('修改完成！');this.parent.location.reload();", vBrowser.Html);
         Assert.Equal("25|百位5|20.0|5|-1", site.Sql("SELECT TmTypeId, tmnoMemo, tmje, tmnoValue, TmTypeFs FROM P3Win WHERE sysid = 950"));

@@ -68,14 +68,17 @@ public sealed class HistoryTests(SiteFixture site)
     }
 
     [Fact]
-    public void RecordAddNeedsThreeDigitsThenShowsTheDrawWithSumAndMarks()
+    public void RecordAddNeedsThreeDigitsAndADateThenShowsTheDrawWithSumAndMarks()
     {
         Browser vBrowser = LoggedInH01();
         vBrowser.Get("/adminZ/WebOter/webAwardRecordAdd_Sd.aspx?gt=d3");
         (string, string)[] vFields = { ("Ttmwinno", "7"), ("Ttmwindate", "2026-05-01"), ("TtmwinName", "N" + Yy + "007"), ("TextBox1", "4"), ("TextBox2", "7") };
         vBrowser.Click("TmOk", vFields.Append(("TmNoN", "2")).ToArray());
         Assert.Contains("请写入开奖号吗", vBrowser.Html);
-        vBrowser.Click("TmOk", vFields.Append(("TextBox3", "2")).Append(("TmNoN", "3")).ToArray());
+        vFields = vFields.Append(("TextBox3", "2")).Append(("TmNoN", "3")).ToArray();
+        vBrowser.Click("TmOk", vFields.Append(("Ttmwindate", "")).ToArray());
+        Assert.Contains("提示信息！", vBrowser.Html);
+        vBrowser.Click("TmOk", vFields);
         Assert.Contains("写入完成", vBrowser.Html);
         vBrowser.Get("/adminZ/WebOter/WebWinResult.aspx?gt=d3");
         string vRow = Regex.Match(vBrowser.Html, "N" + Yy + "007<.*?</tr>", RegexOptions.Singleline).Value;

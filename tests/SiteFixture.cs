@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Lottery.Tests;
@@ -55,12 +56,18 @@ public sealed class SiteFixture : IDisposable
         return vPort;
     }
 
-    /// <summary>Runs SQL on the site's database with the sqlite3 CLI and returns what it prints.</summary>
+    /// <summary>
+    /// Runs SQL on the site's database with the sqlite3 CLI and returns what it prints. The CLI has no
+    /// IsDate(), so the schema's date triggers are dropped for the SQL and made again, in one transaction.
+    /// </summary>
     public string Sql(string sql)
     {
+        string vSchema = File.ReadAllText(Path.Combine(Root, "App_Data", "schema.sql"));
+        string vTriggers = vSchema.Substring(vSchema.IndexOf("CREATE TRIGGER"));
+        string vDrops = string.Concat(Regex.Matches(vTriggers, @"CREATE TRIGGER (\w+)").Select(m => $"DROP TRIGGER {m.Groups[1].Value};"));
         ProcessStartInfo vStart = new("sqlite3", new[] { Path.Combine(Root, "App_Data", "lottery.db") }) { RedirectStandardInput = true, RedirectStandardOutput = true };
         using Process vSqlite = Process.Start(vStart);
-        vSqlite.StandardInput.Write(".timeout 5000\n" + sql);
+        vSqlite.StandardInput.Write($".timeout 5000\nBEGIN IMMEDIATE;{vDrops}\n{sql};\n{vTriggers}COMMIT;");
         vSqlite.StandardInput.Close();
         string vOut = vSqlite.StandardOutput.ReadToEnd().Trim();
         vSqlite.WaitForExit();
