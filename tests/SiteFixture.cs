@@ -14,6 +14,8 @@ namespace Lottery.Tests;
 public sealed class SiteFixture : IDisposable
 {
     private readonly Process mSite;
+    private readonly string mTriggers;
+    private readonly string mDropTriggers;
     public string Root { get; }
     public string BaseUrl { get; }
 
@@ -29,6 +31,9 @@ public sealed class SiteFixture : IDisposable
             Directory.CreateDirectory(Path.GetDirectoryName(vTarget));
             File.Copy(vFile, vTarget);
         }
+        string vSchema = File.ReadAllText(Path.Combine(Root, "App_Data", "schema.sql"));
+        mTriggers = vSchema.Substring(vSchema.IndexOf("CREATE TRIGGER"));
+        mDropTriggers = string.Concat(Regex.Matches(mTriggers, @"CREATE TRIGGER (\w+)").Select(m => $"DROP TRIGGER {m.Groups[1].Value};"));
         int vPort = FreePort();
         BaseUrl = "http://127.0.0.1:" + vPort;
         ProcessStartInfo vStart = new("bash", new[] { Path.Combine(vRepo, "start.sh"), Root }) { RedirectStandardOutput = true, RedirectStandardError = true };
@@ -62,12 +67,9 @@ public sealed class SiteFixture : IDisposable
     /// </summary>
     public string Sql(string sql)
     {
-        string vSchema = File.ReadAllText(Path.Combine(Root, "App_Data", "schema.sql"));
-        string vTriggers = vSchema.Substring(vSchema.IndexOf("CREATE TRIGGER"));
-        string vDrops = string.Concat(Regex.Matches(vTriggers, @"CREATE TRIGGER (\w+)").Select(m => $"DROP TRIGGER {m.Groups[1].Value};"));
         ProcessStartInfo vStart = new("sqlite3", new[] { Path.Combine(Root, "App_Data", "lottery.db") }) { RedirectStandardInput = true, RedirectStandardOutput = true };
         using Process vSqlite = Process.Start(vStart);
-        vSqlite.StandardInput.Write($".timeout 5000\nBEGIN IMMEDIATE;{vDrops}\n{sql};\n{vTriggers}COMMIT;");
+        vSqlite.StandardInput.Write($".timeout 5000\nBEGIN IMMEDIATE;{mDropTriggers}\n{sql};\n{mTriggers}COMMIT;");
         vSqlite.StandardInput.Close();
         string vOut = vSqlite.StandardOutput.ReadToEnd().Trim();
         vSqlite.WaitForExit();
