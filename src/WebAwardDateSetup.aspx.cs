@@ -45,10 +45,12 @@ public partial class adminZ_WebOter_WebAwardDateSetup : System.Web.UI.Page
         {
             return;
         }
-        // Only administrators at level "0" may use this page. Everyone else is sent back one page.
+        // Only administrators at level "0" may use this page. Everyone else is sent back one page,
+        // and the request ends there, so no click handler runs.
         if (Session["AdminLevel"].ToString() != "0")
         {
             Response.Write(@"<script>history.back()</script>");
+            Response.End();
             return;
         }
         String vWhereStr = "";
@@ -197,7 +199,7 @@ public partial class adminZ_WebOter_WebAwardDateSetup : System.Web.UI.Page
                             SqlText(Ttmwindate.Text) + " " + SqlText(TtmwindateTH.Value) + ":" + SqlText(TtmwindateTM.Value) + "','" +
                             SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "','" +
                             SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "'," + "0" + "," +
-                            " Now() " + ",'" + Session["AdminId"] + "','" + Session["AdminName"] + "' ,'" + Session["CoNo"].ToString() + "' )";
+                            " Now() " + ",'" + SqlText(Convert.ToString(Session["AdminId"])) + "','" + SqlText(Convert.ToString(Session["AdminName"])) + "' ,'" + Session["CoNo"].ToString() + "' )";
                         break;
                     case "p3":
                         vSQL = "insert into P3NoDate   (tmwinno,tmwinName,tmwinstart,tmwindate,tmwinzmend, tmwinend,WinState,ManageDate,Manageid,ManageName,CoNo) values ('" +
@@ -207,7 +209,7 @@ public partial class adminZ_WebOter_WebAwardDateSetup : System.Web.UI.Page
                             SqlText(Ttmwindate.Text) + " " + SqlText(TtmwindateTH.Value) + ":" + SqlText(TtmwindateTM.Value) + "','" +
                             SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "','" +
                             SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "'," + "0" + "," +
-                            " Now() " + ",'" + Session["AdminId"] + "','" + Session["AdminName"] + "' ,'" + Session["CoNo"].ToString() + "' )";
+                            " Now() " + ",'" + SqlText(Convert.ToString(Session["AdminId"])) + "','" + SqlText(Convert.ToString(Session["AdminName"])) + "' ,'" + Session["CoNo"].ToString() + "' )";
                         break;
                     default:
                         return;
@@ -227,7 +229,7 @@ public partial class adminZ_WebOter_WebAwardDateSetup : System.Web.UI.Page
                             "tmwinstart ='" + SqlText(Ttmwinstart.Text) + " " + SqlText(TtmwinstartTH.Value) + ":" + SqlText(TtmwinstartTM.Value) + "'," +
                             "tmwindate ='" + SqlText(Ttmwindate.Text) + " " + SqlText(TtmwindateTH.Value) + ":" + SqlText(TtmwindateTM.Value) + "'," +
                             "tmwinzmend ='" + SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "'," +
-                            "tmwinend ='" + SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "' ,WinState=0,ManageDate =" + "Now()" + ",Manageid ='" + Session["AdminId"] + "',ManageName ='" + Session["AdminName"] +
+                            "tmwinend ='" + SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "' ,WinState=0,ManageDate =" + "Now()" + ",Manageid ='" + SqlText(Convert.ToString(Session["AdminId"])) + "',ManageName ='" + SqlText(Convert.ToString(Session["AdminName"])) +
                             "' where CoNo = '" + Session["CoNo"].ToString()  + "' and SysId=" + vSysId;
                         break;
                     case "p3":
@@ -236,7 +238,7 @@ public partial class adminZ_WebOter_WebAwardDateSetup : System.Web.UI.Page
                             "tmwinstart ='" + SqlText(Ttmwinstart.Text) + " " + SqlText(TtmwinstartTH.Value) + ":" + SqlText(TtmwinstartTM.Value) + "'," +
                             "tmwindate ='" + SqlText(Ttmwindate.Text) + " " + SqlText(TtmwindateTH.Value) + ":" + SqlText(TtmwindateTM.Value) + "'," +
                             "tmwinzmend ='" + SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "'," +
-                            "tmwinend ='" + SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "' ,WinState=0,ManageDate =" + "Now()" + ",Manageid ='" + Session["AdminId"] + "',ManageName ='" + Session["AdminName"] +
+                            "tmwinend ='" + SqlText(Ttmwinend.Text) + " " + SqlText(TtmwinendTH.Value) + ":" + SqlText(TtmwinendTM.Value) + "' ,WinState=0,ManageDate =" + "Now()" + ",Manageid ='" + SqlText(Convert.ToString(Session["AdminId"])) + "',ManageName ='" + SqlText(Convert.ToString(Session["AdminName"])) +
                             "' where CoNo = '" + Session["CoNo"].ToString() + "' and SysId=" + vSysId;
                         break;
                     default:
@@ -262,6 +264,10 @@ public partial class adminZ_WebOter_WebAwardDateSetup : System.Web.UI.Page
         catch (Exception ex)
         {
             Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+        }
+        finally
+        {
+            myConnection.Close();
         }
     }
 

@@ -20,7 +20,7 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
 
         if (Request.UrlReferrer != (Request.Url ))
 
-        { CmdCancel.Attributes.Add("onclick", "document.location='" + Request.UrlReferrer + "'"); }
+        { CmdCancel.Attributes.Add("onclick", "document.location='" + HttpUtility.JavaScriptStringEncode(Convert.ToString(Request.UrlReferrer)) + "'"); }
 
 
 
@@ -64,18 +64,28 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
             if (!this.IsPostBack )
             {
                 myConnection.Open();   //打开数据库由于连接共享池的原因要手动关闭
-
-                ImageShow();
-                DataShow();
-
-                myConnection.Close();     //关闭数据库
+                try
+                {
+                    ImageShow();
+                    DataShow();
+                }
+                finally
+                {
+                    myConnection.Close();     //关闭数据库
+                }
             }
             else
             {
                 myConnection.Open();   //打开数据库由于连接共享池的原因要手动关闭
-                WinNoRowDelete(Request.Form["DelWinNoRow"]);
-                DataShow();
-                myConnection.Close();     //关闭数据库
+                try
+                {
+                    WinNoRowDelete(Request.Form["DelWinNoRow"]);
+                    DataShow();
+                }
+                finally
+                {
+                    myConnection.Close();     //关闭数据库
+                }
             }
         }
     }
@@ -391,7 +401,7 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
         catch (System.Exception eX)
         {
 
-
+            if (myConnection != null) myConnection.Close();     //关闭数据库
             Response.Write("<script>alert('错误信息！ " + eX.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }
@@ -449,7 +459,7 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
         }
         catch (OleDbException eS)
         {
-
+            myConnection.Close();     //关闭数据库
             Response.Write("<script>alert('提示信息！ " + eS.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (System.Exception eX)

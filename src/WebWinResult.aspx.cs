@@ -189,7 +189,7 @@ public partial class adminZ_WebOter_WebWinResult : System.Web.UI.Page
             DataSet myDataSet = new DataSet();
             myCommand.Fill(myDataSet, "TmNoKJ");
 
-            double vPageCount = myDataSet.Tables["TmNoKJ"].Rows.Count / (PageRow * PageCol) + 1;
+            double vPageCount = (myDataSet.Tables["TmNoKJ"].Rows.Count - 1) / (PageRow * PageCol) + 1;
 
             #region  设置Select
             if (!Page.IsPostBack)
@@ -379,7 +379,7 @@ public partial class adminZ_WebOter_WebWinResult : System.Web.UI.Page
             DataSet myDataSet = new DataSet();
             myCommand.Fill(myDataSet, "TmNoKJ");
 
-            double vPageCount = myDataSet.Tables["TmNoKJ"].Rows.Count / (PageRow * PageCol) + 1;
+            double vPageCount = (myDataSet.Tables["TmNoKJ"].Rows.Count - 1) / (PageRow * PageCol) + 1;
 
             #region  设置Select
             if (!Page.IsPostBack)

@@ -38,16 +38,19 @@ public partial class adminZ_WebOter_admin_EditChip : System.Web.UI.Page
         if (Session["AdminLevel"].ToString() != "0")
         {
             Response.Write("<script>history.back()</script>");
+            Response.End();
             return;
         }
         if (Session["EditChip"] == null || Session["EditChip"].ToString() != "1")
         {
             Response.Write("<script>history.back()</script>");
+            Response.End();
             return;
         }
         if (Session["AdminHelper"].ToString() != "0")
         {
             Response.Write("<script>history.back()</script>");
+            Response.End();
             return;
         }
         // ChipId is the sysid of the bet. Without it, this line throws.
@@ -55,9 +58,15 @@ public partial class adminZ_WebOter_admin_EditChip : System.Web.UI.Page
         if (!this.IsPostBack)
         {
             myConnection.Open();
-            TypeShow();
-            ImageShow();
-            myConnection.Close();
+            try
+            {
+                TypeShow();
+                ImageShow();
+            }
+            finally
+            {
+                myConnection.Close();
+            }
         }
     }
     /// <summary>
@@ -84,6 +93,7 @@ public partial class adminZ_WebOter_admin_EditChip : System.Web.UI.Page
 
             TmValue = TmValue + myReader1["TmTypeValue"].ToString() + ".";
         }
+        myReader1.Close();
         TxtItemValue.Value = TmValue;
     }
     private void ImageShow()
@@ -160,10 +170,12 @@ public partial class adminZ_WebOter_admin_EditChip : System.Web.UI.Page
             // Single quotes and CRLF are stripped from the message so it fits inside the quoted
             // alert script.
             Response.Write("<script>alert('提示信息！ " + oleError.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            myConnection.Close();
         }
         catch (Exception Error)
         {
             Response.Write("<script>alert('错误信息！ " + Error.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            if (myConnection != null) myConnection.Close();
         }
     }
 

@@ -46,10 +46,11 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         MyApplicationAndSessionChk.SqlConn = Application["MySqlConn"].ToString();
         if (!MyApplicationAndSessionChk.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString())) return;
         // Only administrators whose level is "0" may go on. Everyone else is sent back one history
-        // entry.
+        // entry, and the request ends there, so no ball or OK handler runs.
         if (Session["AdminLevel"].ToString() != "0")
         {
             Response.Write("<script>history.back()</script>");
+            Response.End();
             return;
         }
         imagesball = new String[49]; imagesball[0] = "../imagesBall/r.gif";
@@ -278,11 +279,17 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
             myCommand.Parameters.AddWithValue("@TmZmCXa", strtmCXa);
             myCommand.Parameters.AddWithValue("@CoNo", Convert.ToString(Session["CoNo"]));
             // The prompt to press Complete only appears when exactly one draw row was updated.
-            if (myCommand.ExecuteNonQuery() == 1)
+            try
             {
-                Response.Write("<script>alert('开奖结果完成！ 特号为：" + strTmNo1 + strTmNo2 + strTmNo3 + "\\r 请点《完成》可进行计算派奖')</script>");
+                if (myCommand.ExecuteNonQuery() == 1)
+                {
+                    Response.Write("<script>alert('开奖结果完成！ 特号为：" + strTmNo1 + strTmNo2 + strTmNo3 + "\\r 请点《完成》可进行计算派奖')</script>");
+                }
             }
-            myConnection.Close();
+            finally
+            {
+                myConnection.Close();
+            }
             return;
         }
 
@@ -314,8 +321,14 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         myCommand1.Parameters.AddWithValue("@ManageName", Convert.ToString(Session["AdminId"]));
         myCommand1.Parameters.AddWithValue("@ManageDate", ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yyyy-MM-dd HH:mm:ss"));
         myCommand1.Parameters.AddWithValue("@CoNo", Convert.ToString(Session["CoNo"]));
-        myCommand1.ExecuteNonQuery();
-        myConnection.Close();
+        try
+        {
+            myCommand1.ExecuteNonQuery();
+        }
+        finally
+        {
+            myConnection.Close();
+        }
     }
     protected void TmCancel_Click(object sender, System.EventArgs e)
     {
@@ -446,14 +459,16 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         catch (OleDbException oleError)
         {
             Response.Write("<script>alert('提示信息！ " + oleError.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
-            // After a failure, the transaction is rolled back whenever one was started. The
-            // connection is not closed on this path.
+            // After a failure, the transaction is rolled back whenever one was started, and the
+            // connection is closed.
             if (MyTrans != null) MyTrans.Rollback();
+            myConnection.Close();
         }
         catch (Exception Error)
         {
             Response.Write("<script>alert('错误信息！ " + Error.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
             if (MyTrans != null) MyTrans.Rollback();
+            if (myConnection != null) myConnection.Close();
         }
 
     }

@@ -137,7 +137,7 @@ public partial class adminZ_WebOter_webAwardRecordAdd_Sd : System.Web.UI.Page
         catch (System.Exception eX)
         {
 
-
+            if (myConnection != null) myConnection.Close();     //关闭数据库
             Response.Write("<script>alert('错误信息！ " + eX.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }

@@ -70,6 +70,7 @@ public class adminZ_WebOter_webstartwin : System.Web.UI.Page, System.Web.Session
         if (Session["AdminLevel"].ToString() != "0")
         {
             Response.Write("<script>history.back()</script>");
+            Response.End();
             return;
         }
 
@@ -89,10 +90,14 @@ public class adminZ_WebOter_webstartwin : System.Web.UI.Page, System.Web.Session
         {
 
             myConnection.Open();
-
-            ImageShow();
-
-            myConnection.Close();
+            try
+            {
+                ImageShow();
+            }
+            finally
+            {
+                myConnection.Close();
+            }
         }
 
     }

@@ -186,7 +186,7 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
             myCommand.Fill(myDataSet, "tmWin");
 
             //读取总页数
-            double Page_Count = myDataSet.Tables["tmWin"].Rows.Count / (PageRow * PageCol) + 1;
+            double Page_Count = (myDataSet.Tables["tmWin"].Rows.Count - 1) / (PageRow * PageCol) + 1;
 
             // On a postback the dropdown keeps its view-state items and is not rebuilt.
             if (!IsPostBack)
@@ -417,15 +417,15 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
             {
                 case "d3":
 
-                    // The WHERE clause here has no ManageDelete or manageover conditions, unlike
-                    // the listing query.
+                    // Like the listing query, the total leaves out bets flagged ManageDelete or
+                    // manageover.
                     MySelect = "SELECT  count(sysid) as rcount, sum(tmje) as tmje, sum(tmwinje) as TmTypePl FROM v_D3Win WHERE  CoNo=? and class_id like ? " + strWhere
-                            + "   ";
+                            + " and  ManageDelete =0 and manageover = 0  ";
                     break;
                 case "p3":
 
                     MySelect = "SELECT  count(sysid) as rcount, sum(tmje) as tmje, sum(tmwinje) as TmTypePl FROM v_P3Win WHERE  CoNo=? and class_id like ? " + strWhere
-                            + "   ";
+                            + " and  ManageDelete =0 and manageover = 0  ";
                     break;
                 default:
                     return;

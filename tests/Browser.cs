@@ -11,7 +11,7 @@ public sealed class Browser
 {
     private readonly HttpClient mHttp;
     private string mUrl;
-    public string Html { get; private set; } = "";
+    public string Html { get; set; } = "";
     public HttpStatusCode Status { get; private set; }
     public string Location { get; private set; }
 
@@ -20,7 +20,7 @@ public sealed class Browser
         mHttp = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false }) { BaseAddress = new Uri(baseUrl) };
     }
 
-    public string Get(string url) => Send(new HttpRequestMessage(HttpMethod.Get, url));
+    public string Get(string url, string referrer = null) => Send(new HttpRequestMessage(HttpMethod.Get, url) { Headers = { Referrer = referrer == null ? null : new Uri(referrer) } });
 
     /// <summary>Posts the current page's form back, with fields overriding or adding values.</summary>
     public string Post(params (string Name, string Value)[] fields)

@@ -26,7 +26,8 @@ public sealed class ChipTests(SiteFixture site)
     [Fact]
     public void TodaysBetsListTheCompanysClassNewestFirstWithPageSubtotalAndOverallTotal()
     {
-        site.Sql(string.Concat(Enumerable.Range(0, 12).Select(i => Bet("D3", 900 + i, i % 4, i + 1))) + Bet("D3", 920, 0, 50, "Y01") + Bet("D3", 921, 0, 50, "Z01A", "Z09"));
+        site.Sql(string.Concat(Enumerable.Range(0, 12).Select(i => Bet("D3", 900 + i, i % 4, i + 1))) + Bet("D3", 920, 0, 50, "Y01") + Bet("D3", 921, 0, 50, "Z01A", "Z09") + Bet("D3", 922, 0, 50) + Bet("D3", 923, 0, 50) +
+            "UPDATE D3Win SET ManageDelete = 1 WHERE sysid = 922; UPDATE D3Win SET manageover = 1, tmwinje = 475 WHERE sysid = 923;");
         Browser vBrowser = LoggedIn("chips");
         vBrowser.Get("/adminZ/WebOter/ztoday_chip_list.aspx?gt=d3");
         Assert.Equal(Enumerable.Range(902, 10).Reverse().Select(n => n.ToString()), ChipIds(vBrowser.Html));
@@ -50,8 +51,14 @@ public sealed class ChipTests(SiteFixture site)
         vBrowser = LoggedIn("noedit", editChip: "0");
         vBrowser.Get("/adminZ/WebOter/ztoday_chip_list.aspx?gt=d3");
         Assert.DoesNotContain("show_more(", vBrowser.Html);
-        vBrowser.Get("/adminZ/WebOter/admin_EditChip.aspx?gt=d3&TmClassId=2&ChipId=900");
+        site.Sql(Bet("D3", 960, 0, 10));
+        Browser vEditor = LoggedIn("chips");
+        vEditor.Get("/adminZ/WebOter/admin_EditChip.aspx?gt=d3&TmClassId=2&ChipId=960");
+        vBrowser.Get("/adminZ/WebOter/admin_EditChip.aspx?gt=d3&TmClassId=2&ChipId=960");
         Assert.StartsWith("<script>history.back()</script>", vBrowser.Html);
+        vBrowser.Html = vEditor.Html;
+        vBrowser.Click("ButData", ("Txttmwinje", "99"));
+        Assert.Equal("10.0|0", site.Sql("SELECT tmje, TmTypeFs FROM D3Win WHERE sysid = 960"));
     }
 
     [Fact]

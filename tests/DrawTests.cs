@@ -68,7 +68,8 @@ public sealed class DrawTests(SiteFixture site)
     {
         site.Sql(DrawRow("D3", "26080", 0));
         Browser vBrowser = LoggedIn();
-        vBrowser.Get("/adminZ/WebOter/WebAwardNext.aspx?gt=d3");
+        vBrowser.Get("/adminZ/WebOter/WebAwardNext.aspx?gt=d3", "http://127.0.0.1/adminZ/Menu.aspx?name=O'Brien");
+        Assert.Contains("document.location='http://127.0.0.1/adminZ/Menu.aspx?name=O\\u0027Brien'", WebUtility.HtmlDecode(vBrowser.Html));
         vBrowser.Click("ButEssage", ("Ttmwinno", "99"), ("Ttmwinmemo", "公告一"), ("TtmManageMemo", "管理二"));
         Assert.Contains("信息设置完成", vBrowser.Html);
         Assert.Equal("26080|公告一|管理二", site.Sql("SELECT tmwinno, tmwinmemo, tmManageMemo FROM D3NoWin WHERE CoNo = 'C01'"));
@@ -171,15 +172,21 @@ public sealed class DrawTests(SiteFixture site)
     }
 
     [Fact]
-    public void AdministratorWhoseLevelIsNotZeroIsSentBack()
+    public void AdministratorWhoseLevelIsNotZeroIsSentBackAndHisPostsChangeNothing()
     {
-        site.Sql("INSERT OR IGNORE INTO AdminUser VALUES ('agent1', 'pw1', '代理', '1', '0', 'C01', '1', '1', 'C01');");
+        site.Sql("INSERT OR IGNORE INTO AdminUser VALUES ('agent1', 'pw1', '代理', '1', '0', 'C01', '1', '1', 'C01');" + DrawRow("P3", "26120", 0, "555", 15, "sa sa sa"));
+        Browser vAdmin = LoggedIn();
         Browser vBrowser = site.Browser();
         vBrowser.Login("agent1", "pw1");
-        foreach (string vPage in new[] { "WebAwardNext", "WebAwardDateSetup", "webstartaward", "webstartwin" })
+        foreach (var (vPage, vButton) in new[] { ("WebAwardNext", "ButData"), ("WebAwardDateSetup", "ButData"), ("webstartaward", "Ball3"), ("webstartaward", "TmOk"), ("webstartwin", "ButDataWin") })
         {
-            vBrowser.Get("/adminZ/WebOter/" + vPage + ".aspx?gt=d3");
+            if (vPage == "webstartwin") site.Sql("UPDATE P3NoWin SET WinState = 1 WHERE CoNo = 'C01'");
+            vAdmin.Get("/adminZ/WebOter/" + vPage + ".aspx?gt=p3");
+            vBrowser.Get("/adminZ/WebOter/" + vPage + ".aspx?gt=p3");
             Assert.StartsWith("<script>history.back()</script>", vBrowser.Html);
+            vBrowser.Html = vAdmin.Html;
+            vBrowser.Click(vButton, ("Ttmwinno", "777"), ("Ttmwinstart", "2026-03-01"), ("TtmwinstartTH", "08"), ("TtmwinstartTM", "00"), ("Ttmwinend", "2026-03-01"), ("TtmwinendTH", "20"), ("TtmwinendTM", "30"), ("TtmwindateTH", "21"), ("TtmwindateTM", "15"));
         }
+        Assert.Equal("26120|5|1|0|0", site.Sql("SELECT tmwinno, TmZma, WinState, (SELECT count(*) FROM P3NoKJ WHERE TmNo = '26120'), (SELECT count(*) FROM P3NoDate WHERE tmwinno LIKE '%777') FROM P3NoWin WHERE CoNo = 'C01'"));
     }
 }
