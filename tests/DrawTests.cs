@@ -172,7 +172,7 @@ public sealed class DrawTests(SiteFixture site)
     }
 
     [Fact]
-    public void AdministratorWhoseLevelIsNotZeroIsSentBackAndHisPostsChangeNothing()
+    public void AdministratorWhoseLevelIsNotZeroIsSentBackAndChangesNothingByPosting()
     {
         site.Sql("INSERT OR IGNORE INTO AdminUser VALUES ('agent1', 'pw1', '代理', '1', '0', 'C01', '1', '1', 'C01');" + DrawRow("P3", "26120", 0, "555", 15, "sa sa sa"));
         Browser vAdmin = LoggedIn();
