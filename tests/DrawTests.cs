@@ -7,6 +7,7 @@ namespace Lottery.Tests;
 public sealed class DrawTests(SiteFixture site)
 {
     private static readonly string Yy = DateTime.UtcNow.AddHours(8).ToString("yy");
+    private static readonly (string, string)[] PeriodTimes = { ("Ttmwinstart", "2026-03-01"), ("TtmwinstartTH", "08"), ("TtmwinstartTM", "00"), ("Ttmwinend", "2026-03-01"), ("TtmwinendTH", "20"), ("TtmwinendTM", "30"), ("TtmwindateTH", "21"), ("TtmwindateTM", "15") };
 
     private static string DrawRow(string game, string period, int state, string digits = "", int sum = 0, string marks = "   ") =>
         $"UPDATE {game}NoWin SET tmwinno = '{period}', WinState = {state}, TmZma = '{(digits + "   ")[0]}', TmZmb = '{(digits + "   ")[1]}', TmZmc = '{(digits + "   ")[2]}', " +
@@ -109,8 +110,7 @@ public sealed class DrawTests(SiteFixture site)
         vBrowser.Get("/adminZ/WebOter/WebAwardDateSetup.aspx?gt=p3");
         Assert.Equal(Yy, vBrowser.Field("Ttmwinno"));
         Assert.Equal(DateTime.UtcNow.AddHours(8).ToString("yyyy-MM-dd"), vBrowser.Field("Ttmwindate"));
-        (string, string)[] vTimes = { ("Ttmwinstart", "2026-03-01"), ("TtmwinstartTH", "08"), ("TtmwinstartTM", "00"), ("Ttmwinend", "2026-03-01"), ("TtmwinendTH", "20"), ("TtmwinendTM", "30"), ("TtmwindateTH", "21"), ("TtmwindateTM", "15") };
-        vBrowser.Click("ButData", vTimes.Append(("Ttmwinno", "42")).Append(("TtmwinName", "三月一日")).ToArray());
+        vBrowser.Click("ButData", PeriodTimes.Append(("Ttmwinno", "42")).Append(("TtmwinName", "三月一日")).ToArray());
         Assert.Contains("设置完成", vBrowser.Html);
         string vId = site.Sql($"SELECT SysId FROM P3NoDate WHERE tmwinno = '{Yy}042' AND tmwinend = '2026-03-01 20:30' AND CoNo = 'C01'");
 
@@ -185,7 +185,7 @@ public sealed class DrawTests(SiteFixture site)
             vBrowser.Get("/adminZ/WebOter/" + vPage + ".aspx?gt=p3");
             Assert.StartsWith("<script>history.back()</script>", vBrowser.Html);
             vBrowser.Html = vAdmin.Html;
-            vBrowser.Click(vButton, ("Ttmwinno", "777"), ("Ttmwinstart", "2026-03-01"), ("TtmwinstartTH", "08"), ("TtmwinstartTM", "00"), ("Ttmwinend", "2026-03-01"), ("TtmwinendTH", "20"), ("TtmwinendTM", "30"), ("TtmwindateTH", "21"), ("TtmwindateTM", "15"));
+            vBrowser.Click(vButton, PeriodTimes.Append(("Ttmwinno", "777")).ToArray());
         }
         Assert.Equal("26120|5|1|0|0", site.Sql("SELECT tmwinno, TmZma, WinState, (SELECT count(*) FROM P3NoKJ WHERE TmNo = '26120'), (SELECT count(*) FROM P3NoDate WHERE tmwinno LIKE '%777') FROM P3NoWin WHERE CoNo = 'C01'"));
     }
