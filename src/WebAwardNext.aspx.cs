@@ -307,38 +307,38 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
     {
         try
         {
-            int xx = int.Parse(Ttmwinno.Text );
-            string forInt = "";
-            if (xx.ToString().Length < 4)
+            int vTmwinno = int.Parse(Ttmwinno.Text );
+            string vOrderno = "";
+            if (vTmwinno.ToString().Length < 4)
             {
 
-                DateTime dt6 = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
-                forInt = dt6.ToString("yy") + xx.ToString("000");
+                DateTime vNow = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
+                vOrderno = vNow.ToString("yy") + vTmwinno.ToString("000");
             }
             else
             {
-                forInt = xx.ToString();
+                vOrderno = vTmwinno.ToString();
             }
 
-            Ttmwinno.Text = int.Parse(forInt).ToString();
+            Ttmwinno.Text = int.Parse(vOrderno).ToString();
             myConnection.Open();   //打开数据库由于连接共享池的原因要手动关闭
 
             
 
-            string st5 = "1";
+            string vAutoextPlayWin = "1";
             if (this.ChkAutoextPlayWin.Checked)
-            { st5 = "1"; }
-            else{st5 = "0";}
+            { vAutoextPlayWin = "1"; }
+            else{vAutoextPlayWin = "0";}
 
-            string st6 = "1";
+            string vAutoextClearZreo = "1";
             if (this.ChkAutoextClearZreo.Checked)
-            { st6 = "1"; }
-            else { st6 = "0"; }
+            { vAutoextClearZreo = "1"; }
+            else { vAutoextClearZreo = "0"; }
 
-            string st4 = "";
+            string vUrlWinNoInfoSql = "";
             if (TxtUrlWinNoInfo.Value.Trim().Length != 0)
             {
-                st4 = "UrlWinNoInfo=?,";
+                vUrlWinNoInfoSql = "UrlWinNoInfo=?,";
             }
 
             string stSql = "";
@@ -347,10 +347,10 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
                 switch (Request.QueryString["gt"].ToLower())
                 {
                     case "d3":
-                        stSql = "Update D3NoWin  set tmwinno =?,tmwinName =?,tmwinstart =?,tmwindate =?,tmwinzmend =?,tmwinend =?,tmwinmemo =?,tmManageMemo =?, TmZma ='', TmZmb ='', TmZmc ='', TmZmd ='', TmZme ='', TmZmf ='', TmZm ='', TmZmSum =0, TmZmDa =0, TmZmXa =0, TmZmHeda =0, TmZmSumda =0, TmZmSumxa =0,WinState=0,ManageDate =Now(),Manageid =?,ManageName =?," + st4 + "AutoextPlayWin=" + st5 + ",AutoextClearZreo=" + st6 + " where CoNo = ? ";
+                        stSql = "Update D3NoWin  set tmwinno =?,tmwinName =?,tmwinstart =?,tmwindate =?,tmwinzmend =?,tmwinend =?,tmwinmemo =?,tmManageMemo =?, TmZma ='', TmZmb ='', TmZmc ='', TmZmd ='', TmZme ='', TmZmf ='', TmZm ='', TmZmSum =0, TmZmDa =0, TmZmXa =0, TmZmHeda =0, TmZmSumda =0, TmZmSumxa =0,WinState=0,ManageDate =Now(),Manageid =?,ManageName =?," + vUrlWinNoInfoSql + "AutoextPlayWin=" + vAutoextPlayWin + ",AutoextClearZreo=" + vAutoextClearZreo + " where CoNo = ? ";
                         break;
                     case "p3":
-                        stSql = "Update P3NoWin  set tmwinno =?,tmwinName =?,tmwinstart =?,tmwindate =?,tmwinzmend =?,tmwinend =?,tmwinmemo =?,tmManageMemo =?, TmZma ='', TmZmb ='', TmZmc ='', TmZmd ='', TmZme ='', TmZmf ='', TmZm ='', TmZmSum =0, TmZmDa =0, TmZmXa =0, TmZmHeda =0, TmZmSumda =0, TmZmSumxa =0,WinState=0,ManageDate =Now(),Manageid =?,ManageName =?," + st4 + "AutoextPlayWin=" + st5 + ",AutoextClearZreo=" + st6 + " where CoNo = ? ";
+                        stSql = "Update P3NoWin  set tmwinno =?,tmwinName =?,tmwinstart =?,tmwindate =?,tmwinzmend =?,tmwinend =?,tmwinmemo =?,tmManageMemo =?, TmZma ='', TmZmb ='', TmZmc ='', TmZmd ='', TmZme ='', TmZmf ='', TmZm ='', TmZmSum =0, TmZmDa =0, TmZmXa =0, TmZmHeda =0, TmZmSumda =0, TmZmSumxa =0,WinState=0,ManageDate =Now(),Manageid =?,ManageName =?," + vUrlWinNoInfoSql + "AutoextPlayWin=" + vAutoextPlayWin + ",AutoextClearZreo=" + vAutoextClearZreo + " where CoNo = ? ";
                         break;
                     default:
                         return;
@@ -371,7 +371,7 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
             myCommand.Parameters.AddWithValue("?", TtmManageMemo.Text);
             myCommand.Parameters.AddWithValue("?", Convert.ToString(Session["AdminId"]));
             myCommand.Parameters.AddWithValue("?", Convert.ToString(Session["AdminName"]));
-            if (st4.Length != 0)
+            if (vUrlWinNoInfoSql.Length != 0)
             {
                 myCommand.Parameters.AddWithValue("?", TxtUrlWinNoInfo.Value.Trim());
             }

@@ -49,45 +49,45 @@ public partial class adminZ_WebOter_webAwardRecordAdd_Sd : System.Web.UI.Page
 
         try
         {
-            int tn = int.Parse(TmNoN.Text);
-            if (tn != 3)
+            int TmNo = int.Parse(TmNoN.Text);
+            if (TmNo != 3)
             {
                 Response.Write("<script>alert('请写入开奖号吗！')</script>");
                 return;
             }
 
 
-            int xx = int.Parse(Ttmwinno.Text );
-            string forInt = "";
-            if (xx.ToString().Length < 4)
+            int vTmwinno = int.Parse(Ttmwinno.Text );
+            string vOrderno = "";
+            if (vTmwinno.ToString().Length < 4)
             {
 
-                DateTime dt6 = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
-                forInt = dt6.ToString("yy") + xx.ToString("000");
+                DateTime vNow = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
+                vOrderno = vNow.ToString("yy") + vTmwinno.ToString("000");
             }
             else
             {
-                forInt = xx.ToString();
+                vOrderno = vTmwinno.ToString();
             }
 
-            Ttmwinno.Text = int.Parse(forInt).ToString();
+            Ttmwinno.Text = int.Parse(vOrderno).ToString();
 
 
-            string st1 = "0";
-            string st2 = "0";
-            string st3 = "0";
+            string strTmNo1 = "0";
+            string strTmNo2 = "0";
+            string strTmNo3 = "0";
 
             if (TextBox1.Text != "")
             {
-                st1=TextBox1.Text;
+                strTmNo1=TextBox1.Text;
             }
             if (TextBox2.Text != "")
             {
-                st2=TextBox2.Text;
+                strTmNo2=TextBox2.Text;
             }
             if (TextBox3.Text != "")
             {
-                st3=TextBox3.Text;
+                strTmNo3=TextBox3.Text;
             }
 
             string stSql = "";
@@ -118,9 +118,9 @@ public partial class adminZ_WebOter_webAwardRecordAdd_Sd : System.Web.UI.Page
             myCommand.Parameters.AddWithValue("?", Ttmwinno.Text);
             myCommand.Parameters.AddWithValue("?", Ttmwindate.Text);
             myCommand.Parameters.AddWithValue("?", TtmwinName.Text);
-            myCommand.Parameters.AddWithValue("?", st1);
-            myCommand.Parameters.AddWithValue("?", st2);
-            myCommand.Parameters.AddWithValue("?", st3);
+            myCommand.Parameters.AddWithValue("?", strTmNo1);
+            myCommand.Parameters.AddWithValue("?", strTmNo2);
+            myCommand.Parameters.AddWithValue("?", strTmNo3);
             myCommand.Parameters.AddWithValue("?", Convert.ToString(Session["AdminId"]));
             myCommand.Parameters.AddWithValue("?", Convert.ToString(Session["AdminName"]));
             myCommand.Parameters.AddWithValue("?", ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yyyy-MM-dd HH:mm:ss"));
