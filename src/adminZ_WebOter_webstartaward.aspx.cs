@@ -35,7 +35,6 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
                 break;
             default:
                 return;
-                break;
         }
 
         // The connection is created here but opened only once the login and level checks have
@@ -99,7 +98,6 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
                 break;
             default:
                 return;
-                break;
         }
 
         System.Data.OleDb.OleDbCommand myCommand = new OleDbCommand(GameCommand, myConnection);
@@ -111,16 +109,16 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         {
             if (myReader["WinState"].ToString() == "0")
             {
-                HtmlTableCell TD2x2 = (HtmlTableCell)Table1.Rows[0].Controls[0];
-                TD2x2.InnerHtml = "<P align=\"center\">" + GameName + "现在开奖第" + myReader["tmwinno"].ToString() + "期彩球号码</P>";
+                HtmlTableCell HeadCell = (HtmlTableCell)Table1.Rows[0].Controls[0];
+                HeadCell.InnerHtml = "<P align=\"center\">" + GameName + "现在开奖第" + myReader["tmwinno"].ToString() + "期彩球号码</P>";
             }
             else
             {
-                HtmlTableCell TD2x2 = (HtmlTableCell)Table1.Rows[0].Controls[0];
+                HtmlTableCell HeadCell = (HtmlTableCell)Table1.Rows[0].Controls[0];
                 if (myReader["WinState"].ToString() == "1")
-                    TD2x2.InnerHtml = "<P align=\"center\">" + GameName + "现在开奖第" + myReader["tmwinno"].ToString() + "期彩球号码-已开奖完成</P>";
+                    HeadCell.InnerHtml = "<P align=\"center\">" + GameName + "现在开奖第" + myReader["tmwinno"].ToString() + "期彩球号码-已开奖完成</P>";
                 else
-                    TD2x2.InnerHtml = "<P align=\"center\">" + GameName + "现在开奖第" + myReader["tmwinno"].ToString() + "期彩球号码-计算奖金已完成，请设置下一期开奖信息！</P>";
+                    HeadCell.InnerHtml = "<P align=\"center\">" + GameName + "现在开奖第" + myReader["tmwinno"].ToString() + "期彩球号码-计算奖金已完成，请设置下一期开奖信息！</P>";
                 this.TmCancel.Visible = false;
                 this.TmOk.Visible = false;
             }
@@ -176,25 +174,22 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         if (TmNo > 3) return;
         TmNoN.Text = TmNo.ToString();
         // Relies on controls named TextBox1 to TextBox3 existing directly on the page.
-        TextBox img1 = (TextBox)this.FindControl("TextBox" + TmNoN.Text);
-        img1.Text = e.CommandName.ToString();
+        TextBox NewDigitBox = (TextBox)this.FindControl("TextBox" + TmNoN.Text);
+        NewDigitBox.Text = e.CommandName;
 
 
-        String TmNox = "";
+        String strSql = "";
         // When the third digit arrives, the whole result is computed and saved. Before that, only
         // the partial digits are saved, in the block after this one.
         if (TmNo == 3)
         {
-            int i=0;
             TmSum.Text = "0";
-            // Builds the sum up in TmSum and in i together. Only TmSum gets shown and saved.
-            // Digits 4, 7 and 2 give 13.
+            // Builds the sum up in TmSum. Digits 4, 7 and 2 give 13.
             for (int a = 1; a <= 3; a++)
             {
-                TextBox img2 = (TextBox)this.FindControl("TextBox" + a.ToString());
-                int sum = Int32.Parse(TmSum.Text) + Int32.Parse(img2.Text);
+                TextBox DigitBox = (TextBox)this.FindControl("TextBox" + a.ToString());
+                int sum = Int32.Parse(TmSum.Text) + Int32.Parse(DigitBox.Text);
                 TmSum.Text = sum.ToString();
-                i += Int32.Parse(img2.Text);
 
             }
             String strTmNo1 = "";
@@ -257,17 +252,16 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
                 case "d3":
                     // Sets WinState back to 0 so the result stays open for editing until it is
                     // confirmed with OK.
-                    TmNox = "Update D3NoWin  set  TmZma =?, TmZmb =?, TmZmc =?, TmZmSum =?, ManageName =?, ManageDate  =? ,WinState=0" + "  ,  TmZmAXa =?, TmZmBXa =?, TmZmCXa =? WHERE CONO =?";
+                    strSql = "Update D3NoWin  set  TmZma =?, TmZmb =?, TmZmc =?, TmZmSum =?, ManageName =?, ManageDate  =? ,WinState=0" + "  ,  TmZmAXa =?, TmZmBXa =?, TmZmCXa =? WHERE CONO =?";
                     break;
                 case "p3":
-                    TmNox = "Update P3NoWin  set  TmZma =?, TmZmb =?, TmZmc =?, TmZmSum =?, ManageName =?, ManageDate  =? ,WinState=0" + "  ,  TmZmAXa =?, TmZmBXa =?, TmZmCXa =? WHERE CONO =?";
+                    strSql = "Update P3NoWin  set  TmZma =?, TmZmb =?, TmZmc =?, TmZmSum =?, ManageName =?, ManageDate  =? ,WinState=0" + "  ,  TmZmAXa =?, TmZmBXa =?, TmZmCXa =? WHERE CONO =?";
                     break;
                 default:
                     return;
-                    break;
             }
             myConnection.Open();
-            System.Data.OleDb.OleDbCommand myCommand = new OleDbCommand(TmNox, myConnection);
+            System.Data.OleDb.OleDbCommand myCommand = new OleDbCommand(strSql, myConnection);
             myCommand.Parameters.AddWithValue("@TmZma", strTmNo1);
             myCommand.Parameters.AddWithValue("@TmZmb", strTmNo2);
             myCommand.Parameters.AddWithValue("@TmZmc", strTmNo3);
@@ -304,17 +298,16 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         switch (Request.QueryString["gt"].ToLower())
         {
             case "d3":
-                TmNox = "Update D3NoWin  set  TmZma =?, TmZmb =?, TmZmc =?,ManageName =?, ManageDate  =? ,WinState=0" + "  WHERE CONO =?";
+                strSql = "Update D3NoWin  set  TmZma =?, TmZmb =?, TmZmc =?,ManageName =?, ManageDate  =? ,WinState=0" + "  WHERE CONO =?";
                 break;
             case "p3":
-                TmNox = "Update P3NoWin  set  TmZma =?, TmZmb =?, TmZmc =?,ManageName =?, ManageDate  =? ,WinState=0" + "  WHERE CONO =?";
+                strSql = "Update P3NoWin  set  TmZma =?, TmZmb =?, TmZmc =?,ManageName =?, ManageDate  =? ,WinState=0" + "  WHERE CONO =?";
                 break;
             default:
                 return;
-                break;
         }
         myConnection.Open();
-        System.Data.OleDb.OleDbCommand myCommand1 = new OleDbCommand(TmNox, myConnection);
+        System.Data.OleDb.OleDbCommand myCommand1 = new OleDbCommand(strSql, myConnection);
         myCommand1.Parameters.AddWithValue("@TmZma", strTmNos1);
         myCommand1.Parameters.AddWithValue("@TmZmb", strTmNos2);
         myCommand1.Parameters.AddWithValue("@TmZmc", strTmNos3);
@@ -335,11 +328,11 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         // With digits entered, removes the last one and moves the counter back. With the counter
         // already at 0, it clears all three boxes.
         int TmNo = Int32.Parse(TmNoN.Text);
-        TextBox Text;
+        TextBox DigitBox;
         if (TmNo > 0)
         {
-            TextBox img1 = (TextBox)this.FindControl("TextBox" + TmNoN.Text);
-            img1.Text = "";
+            TextBox LastDigitBox = (TextBox)this.FindControl("TextBox" + TmNoN.Text);
+            LastDigitBox.Text = "";
             TmNo--;
             TmNoN.Text = TmNo.ToString();
         }
@@ -347,8 +340,8 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         {
             for (int i = 1; i <= 3; i++)
             {
-                Text = (TextBox)this.FindControl("TextBox" + i.ToString());
-                Text.Text = "";
+                DigitBox = (TextBox)this.FindControl("TextBox" + i.ToString());
+                DigitBox.Text = "";
             }
         }
     }
@@ -370,15 +363,15 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
             // Int32.Parse throw, and that lands in the general catch below.
             for (int i = 1; i <= 3; i++)
             {
-                TextBox Text = (TextBox)this.FindControl("TextBox" + i.ToString());
-                if (Text.Text == "")
+                TextBox DigitBox = (TextBox)this.FindControl("TextBox" + i.ToString());
+                if (DigitBox.Text == "")
                 {
                     Response.Write("<script>alert('错误！\\r 开奖结果不能有存在空！')</script>");
                     return;
                 }
                 else
                 {
-                    int iNum = Int32.Parse((Text.Text));
+                    int iNum = Int32.Parse(DigitBox.Text);
                     if (iNum < 0 || iNum > 9)
                     {
                         Response.Write("<script>alert('错误！\\r 开奖结果存在非法数字应在0至9之间！')</script>");
@@ -388,21 +381,20 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
             }
             myConnection.Open();
             MyTrans = myConnection.BeginTransaction(System.Data.IsolationLevel.ReadUncommitted);
-            String strSelect = "";
+            String strSql = "";
 
             switch (Request.QueryString["gt"].ToLower())
             {
                 case "d3":
-                    strSelect = "Delete   FROM D3NoKJ WHERE CONO =? and TmNo =?";
+                    strSql = "Delete   FROM D3NoKJ WHERE CONO =? and TmNo =?";
                     break;
                 case "p3":
-                    strSelect = "Delete   FROM P3NoKJ WHERE CONO =? and TmNo =?";
+                    strSql = "Delete   FROM P3NoKJ WHERE CONO =? and TmNo =?";
                     break;
                 default:
                     return;
-                    break;
             }          
-            System.Data.OleDb.OleDbCommand myCommand3 = new OleDbCommand(strSelect, myConnection);
+            System.Data.OleDb.OleDbCommand myCommand3 = new OleDbCommand(strSql, myConnection);
             myCommand3.Parameters.AddWithValue("@CoNo", Session["CoNo"].ToString());
             // The draw number comes from the game's own session value, "d3winno" or "p3winno".
             myCommand3.Parameters.AddWithValue("@TmNo", Session[Request.QueryString["gt"].ToLower() + "winno"].ToString());
@@ -413,16 +405,15 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
             switch (Request.QueryString["gt"].ToLower())
             {
                 case "d3":
-                    strSelect = "Insert Into D3NoKJ (TmNo, TmDate, tmwinName, TmZma, TmZmb, TmZmc, TmZmd, TmZme, TmZmf, TmZm,   " + "  ManageId,ManageName, ManageDate, CONO ) " + "SELECT   tmwinno, tmwindate, tmwinName, TmZma, TmZmb, TmZmc, TmZmd, TmZme, TmZmf, TmZm, " + "  ManageId,ManageName, ManageDate, CONO FROM D3NoWin WHERE CONO =?";
+                    strSql = "Insert Into D3NoKJ (TmNo, TmDate, tmwinName, TmZma, TmZmb, TmZmc, TmZmd, TmZme, TmZmf, TmZm,   " + "  ManageId,ManageName, ManageDate, CONO ) " + "SELECT   tmwinno, tmwindate, tmwinName, TmZma, TmZmb, TmZmc, TmZmd, TmZme, TmZmf, TmZm, " + "  ManageId,ManageName, ManageDate, CONO FROM D3NoWin WHERE CONO =?";
                     break;
                 case "p3":
-                    strSelect = "Insert Into P3NoKJ (TmNo, TmDate, tmwinName, TmZma, TmZmb, TmZmc, TmZmd, TmZme, TmZmf, TmZm,   " + "  ManageId,ManageName, ManageDate, CONO ) " + "SELECT   tmwinno, tmwindate, tmwinName, TmZma, TmZmb, TmZmc, TmZmd, TmZme, TmZmf, TmZm, " + "  ManageId,ManageName, ManageDate, CONO FROM P3NoWin WHERE CONO =?";
+                    strSql = "Insert Into P3NoKJ (TmNo, TmDate, tmwinName, TmZma, TmZmb, TmZmc, TmZmd, TmZme, TmZmf, TmZm,   " + "  ManageId,ManageName, ManageDate, CONO ) " + "SELECT   tmwinno, tmwindate, tmwinName, TmZma, TmZmb, TmZmc, TmZmd, TmZme, TmZmf, TmZm, " + "  ManageId,ManageName, ManageDate, CONO FROM P3NoWin WHERE CONO =?";
                     break;
                 default:
                     return;
-                    break;
             }
-            System.Data.OleDb.OleDbCommand myCommand1 = new OleDbCommand(strSelect, myConnection);
+            System.Data.OleDb.OleDbCommand myCommand1 = new OleDbCommand(strSql, myConnection);
             myCommand1.Parameters.AddWithValue("@CoNo", Convert.ToString(Session["CoNo"]));
             myCommand1.Transaction = MyTrans;
             // The state is moved to 1 and the transaction committed only if exactly one archive
@@ -432,16 +423,15 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
                 switch (Request.QueryString["gt"].ToLower())
                 {
                     case "d3":
-                        strSelect = "Update D3NoWin  set  ManageName =?, ManageDate  =? ,WinState=1" + "  WHERE CONO =?";
+                        strSql = "Update D3NoWin  set  ManageName =?, ManageDate  =? ,WinState=1" + "  WHERE CONO =?";
                         break;
                     case "p3":
-                        strSelect = "Update P3NoWin  set  ManageName =?, ManageDate  =? ,WinState=1" + "  WHERE CONO =?";
+                        strSql = "Update P3NoWin  set  ManageName =?, ManageDate  =? ,WinState=1" + "  WHERE CONO =?";
                         break;
                     default:
                         return;
-                        break;
                 }
-                System.Data.OleDb.OleDbCommand myCommand2 = new OleDbCommand(strSelect, myConnection);
+                System.Data.OleDb.OleDbCommand myCommand2 = new OleDbCommand(strSql, myConnection);
                 myCommand2.Parameters.AddWithValue("@ManageName", Convert.ToString(Session["AdminId"]));
                 myCommand2.Parameters.AddWithValue("@ManageDate", ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString()).ToString("yyyy-MM-dd HH:mm:ss"));
                 myCommand2.Parameters.AddWithValue("@CoNo", Convert.ToString(Session["CoNo"]));
