@@ -27,7 +27,6 @@ public partial class adminZ_WebOter_admin_EditChip : System.Web.UI.Page
                 break;
             default:
                 return;
-                break;
         }
 
         myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
@@ -111,7 +110,6 @@ public partial class adminZ_WebOter_admin_EditChip : System.Web.UI.Page
                 break;
             default:
                 return;
-                break;
         }
 
         System.Data.OleDb.OleDbCommand myCommand = new OleDbCommand(strSql, myConnection);
@@ -148,15 +146,13 @@ public partial class adminZ_WebOter_admin_EditChip : System.Web.UI.Page
                     break;
                 default:
                     return;
-                    break;
             }
             myConnection.Open();
-            System.Data.OleDb.OleDbCommand myCommand = null;
-            myCommand = new OleDbCommand(strSql, myConnection);
-            myCommand.Parameters.AddWithValue("@TmTypeId", Convert.ToString(SelectTm.Value));
-            myCommand.Parameters.AddWithValue("@tmnoMemo", Convert.ToString(TxttmnoMemo.Text));
-            myCommand.Parameters.AddWithValue("@tmje", Convert.ToString(Txttmwinje.Text));
-            myCommand.Parameters.AddWithValue("@tmnoValue", Convert.ToString(TxttmnoValue.Text));
+            System.Data.OleDb.OleDbCommand myCommand = new OleDbCommand(strSql, myConnection);
+            myCommand.Parameters.AddWithValue("@TmTypeId", SelectTm.Value);
+            myCommand.Parameters.AddWithValue("@tmnoMemo", TxttmnoMemo.Text);
+            myCommand.Parameters.AddWithValue("@tmje", Txttmwinje.Text);
+            myCommand.Parameters.AddWithValue("@tmnoValue", TxttmnoValue.Text);
             myCommand.Parameters.AddWithValue("@Sysid", Request.QueryString["ChipId"].ToString());
             myCommand.Parameters.AddWithValue("@CoNo", Convert.ToString(Session["CoNo"]));
             if (myCommand.ExecuteNonQuery() == 1)
