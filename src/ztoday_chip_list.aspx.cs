@@ -22,11 +22,11 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
     private System.Data.OleDb.OleDbConnection myConnection;
     private int NowPage;
 
-    protected new System.Web.Profile.DefaultProfile Profile
+    protected System.Web.Profile.DefaultProfile Profile
     {
         get { return (System.Web.Profile.DefaultProfile)Context.Profile;}
     }
-    protected new ASP.global_asax ApplicationInstance
+    protected ASP.global_asax ApplicationInstance
     {
         get { return (ASP.global_asax)Context.ApplicationInstance;}
     }
