@@ -58,10 +58,10 @@ public class adminZ_WebOter_webstartwin : System.Web.UI.Page, System.Web.Session
         // ImageShow on the first load or inside the button handler.
         myConnection = new OleDbConnection(Application["MySqlConn"].ToString());
 
-        SystemItemClass objStc = new SystemItemClass(Application["TimeZone"].ToString());
-        objStc.SqlConn = Application["MySqlConn"].ToString();
+        SystemItemClass Itemclass = new SystemItemClass(Application["TimeZone"].ToString());
+        Itemclass.SqlConn = Application["MySqlConn"].ToString();
 
-        if (!objStc.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString()))
+        if (!Itemclass.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString()))
         {
             return;
         }
@@ -257,29 +257,24 @@ public class adminZ_WebOter_webstartwin : System.Web.UI.Page, System.Web.Session
                     break;
             }
 
-            //派奖開始时间
-            DateTime starttime = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
-
             myConnection.Open();
 
 
-            ClsTmWinMoneyCompute XTmWinSel = new ClsTmWinMoneyCompute();
-            XTmWinSel.TmWinNo = TmWinNo;
-            XTmWinSel.CoNo = CoNo;
-            XTmWinSel.AdminId = Session["AdminId"].ToString();
-            XTmWinSel.GameType = Request.QueryString["gt"].ToLower();
-            XTmWinSel.SetMyConnection = myConnection;
+            ClsTmWinMoneyCompute TmWinMoneyCompute = new ClsTmWinMoneyCompute();
+            TmWinMoneyCompute.TmWinNo = TmWinNo;
+            TmWinMoneyCompute.CoNo = CoNo;
+            TmWinMoneyCompute.AdminId = Session["AdminId"].ToString();
+            TmWinMoneyCompute.GameType = Request.QueryString["gt"].ToLower();
+            TmWinMoneyCompute.SetMyConnection = myConnection;
 
-            bool xBn;
+            bool IsComputed;
 
             // A false result means the computation did not finish. The user is told to retry
             // rather than shown an error.
-            xBn = XTmWinSel.WinMoney_Compute();
+            IsComputed = TmWinMoneyCompute.WinMoney_Compute();
 
-            if (xBn)
+            if (IsComputed)
             {
-                DateTime endtime = ClsGetNow.GetNowTimeZone(Application["TimeZone"].ToString());
-
                 Response.Write("<script>alert('提示信息！\\r 计算/派奖完成! 请在下注历史中核对！ ')</script>");
 
 
@@ -303,7 +298,7 @@ public class adminZ_WebOter_webstartwin : System.Web.UI.Page, System.Web.Session
 
             // There is no finally block, so each catch closes the connection itself if it is still
             // open.
-            if (myConnection.State.ToString() == "Open")
+            if (myConnection.State == System.Data.ConnectionState.Open)
             {
                 myConnection.Close();
             }
@@ -312,7 +307,7 @@ public class adminZ_WebOter_webstartwin : System.Web.UI.Page, System.Web.Session
         {
             Response.Write("<script>alert('错误信息！\\r\\n" + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
 
-            if (myConnection.State.ToString() == "Open")
+            if (myConnection.State == System.Data.ConnectionState.Open)
             {
                 myConnection.Close();
             }
