@@ -74,12 +74,12 @@ public partial class adminZ_WebOter_WebWinResult : System.Web.UI.Page
             OleDbCommand myCommand;
             string vUserId = "";
             string vTmNo = "";
-            LinkButton Imgbt = (LinkButton)sender;
-            vUserId = e.CommandName.ToString();
+            LinkButton vLinkButton = (LinkButton)sender;
+            vUserId = e.CommandName;
             vTmNo = e.CommandArgument.ToString();
 
             HtmlTableRow vHtmlTableRow;
-            HtmlTableCell vHtmlTableCell = (HtmlTableCell)Imgbt.Parent;
+            HtmlTableCell vHtmlTableCell = (HtmlTableCell)vLinkButton.Parent;
             vHtmlTableRow = (HtmlTableRow)vHtmlTableCell.Parent;
             long vTmRecordCount = 0;
 
@@ -355,9 +355,9 @@ public partial class adminZ_WebOter_WebWinResult : System.Web.UI.Page
         }
         else
         {
-            SystemItemClass Sh1 = new SystemItemClass(Application["TimeZone"].ToString());
-            Sh1.SqlConn = Application["MySqlConn"].ToString();
-            if (!Sh1.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString())) { return; }
+            SystemItemClass Itemclass = new SystemItemClass(Application["TimeZone"].ToString());
+            Itemclass.SqlConn = Application["MySqlConn"].ToString();
+            if (!Itemclass.Manage_Login_Verification(this.Page, Application["ManageLogoutUrl"].ToString())) { return; }
             mCoNo = Session["CoNo"].ToString();
             if (Session["AdminLevel"].ToString() == "0" & Session["AdminHelper"].ToString() == "0")
             { mAdminLevelSys = 1; CmdAddWinResul.Visible = true; }
