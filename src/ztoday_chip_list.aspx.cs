@@ -63,10 +63,9 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
 
             //读取每页行数
 
-            String RowStr = Application["MyShowPageRowNumber"].ToString();
             // This overrides the default of 10 rows per page. It throws if the application value
             // is missing or is not an integer.
-            PageRow = int.Parse(RowStr);
+            PageRow = int.Parse(Application["MyShowPageRowNumber"].ToString());
 
 
             //连接数据库
@@ -126,7 +125,7 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
     {
         int tSumRow = 0;
         double tSumtmje = 0;
-        double tSumTmTypePl = 0;
+        double tSumTmwinje = 0;
         try
         {
             NowPage = LNowPage;
@@ -212,7 +211,7 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
             }
             
 
-            int trNuber = 1;
+            int trNumber = 1;
             //共多少行
             for (int i = 0; i < PageRow; i++)
             {
@@ -318,7 +317,7 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
                         // parse as numbers, otherwise the generic catch stops the rest of the
                         // page.
                         tSumtmje = tSumtmje + double.Parse(myDataRow["tmje"].ToString());
-                        tSumTmTypePl = tSumTmTypePl + double.Parse(myDataRow["tmwinje"].ToString());
+                        tSumTmwinje = tSumTmwinje + double.Parse(myDataRow["tmwinje"].ToString());
                         tSumRow++;
 
                         trRow.Attributes.Add("onmousedown", "light_bar(this,'clk')");
@@ -333,7 +332,7 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
                     {
                         // With PageCol 1, j is 0, so the position is i + 1. Bet rows therefore
                         // land in order after the first existing row of TableA.
-                        TableA.Rows.Insert((i * ((j + 1)) + trNuber), trRow);
+                        TableA.Rows.Insert((i * ((j + 1)) + trNumber), trRow);
                     }
 
                 }
@@ -364,7 +363,7 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
             tRow.Controls.Add(tCell);
 
             tCell = new System.Web.UI.HtmlControls.HtmlTableCell();
-            tCell.InnerHtml = "<P   align=\"right\">" + tSumTmTypePl.ToString() + "</P>";
+            tCell.InnerHtml = "<P   align=\"right\">" + tSumTmwinje.ToString() + "</P>";
             tRow.Controls.Add(tCell);
             
             tRow.Attributes.Add("class", "m_rig_re");
@@ -439,20 +438,6 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
             System.Data.OleDb.OleDbDataReader myDataReader = myOleDbCommand.ExecuteReader();
             while (myDataReader.Read())
             {
-                double f1 = 0;
-                double f2 = 0;
-                // A SUM over zero rows comes back as DBNull, which ToString turns into "". The
-                // parse is skipped in that case.
-                if (""!= myDataReader["tmje"].ToString())
-                {
-                    f1 = double.Parse(myDataReader["tmje"].ToString());
-                }
-
-                if (""!=myDataReader["TmTypePl"].ToString() )
-                {
-                    f2 = double.Parse(myDataReader["TmTypePl"].ToString());
-                }
-
                 System.Web.UI.HtmlControls.HtmlTableCell tCell = new System.Web.UI.HtmlControls.HtmlTableCell();
                 System.Web.UI.HtmlControls.HtmlTableRow tRow = new System.Web.UI.HtmlControls.HtmlTableRow();
 
