@@ -134,14 +134,14 @@ public partial class adminZ_WebOter_WebAwardDateSetup : System.Web.UI.Page
             TtmwinName.Text = vDR["tmwinName"].ToString();
             // The stored times are split into a date box and separate hour and minute fields. Save
             // joins them back together as "yyyy-MM-dd HH:mm".
-            DateTime vTmwintart = DateTime.Parse(vDR["tmwinstart"].ToString());
-            Ttmwinstart.Text = vTmwintart.ToString("yyyy-MM-dd");
-            TtmwinstartTH.Value = vTmwintart.ToString("HH");
-            TtmwinstartTM.Value = vTmwintart.ToString("mm");
-            DateTime vTmwintend = DateTime.Parse(vDR["tmwinend"].ToString());
-            Ttmwinend.Text = vTmwintend.ToString("yyyy-MM-dd");
-            TtmwinendTH.Value = vTmwintend.ToString("HH");
-            TtmwinendTM.Value = vTmwintend.ToString("mm");
+            DateTime vTmwinstart = DateTime.Parse(vDR["tmwinstart"].ToString());
+            Ttmwinstart.Text = vTmwinstart.ToString("yyyy-MM-dd");
+            TtmwinstartTH.Value = vTmwinstart.ToString("HH");
+            TtmwinstartTM.Value = vTmwinstart.ToString("mm");
+            DateTime vTmwinend = DateTime.Parse(vDR["tmwinend"].ToString());
+            Ttmwinend.Text = vTmwinend.ToString("yyyy-MM-dd");
+            TtmwinendTH.Value = vTmwinend.ToString("HH");
+            TtmwinendTM.Value = vTmwinend.ToString("mm");
 
             Ttmwindate.Text = DateTime.Parse(vDR["tmwindate"].ToString()).ToString("yyyy-MM-dd");
             TtmwindateTH.Value = DateTime.Parse(vDR["tmwindate"].ToString()).ToString("HH");
