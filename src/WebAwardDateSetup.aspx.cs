@@ -259,11 +259,11 @@ public partial class adminZ_WebOter_WebAwardDateSetup : System.Web.UI.Page
             myConnection.Close();
             // Quotes and CRLF pairs are replaced with spaces so the message stays inside the alert
             // string literal.
-            Response.Write("<script>alert('提示信息！ " + sqlerr.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + sqlerr.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception ex)
         {
-            Response.Write("<script>alert('错误信息！ " + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + ex.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
         finally
         {

@@ -396,13 +396,13 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
         catch (OleDbException eS)
         {
             myConnection.Close();     //关闭数据库
-            Response.Write("<script>alert('提示信息！ " + eS.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + eS.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (System.Exception eX)
         {
 
             if (myConnection != null) myConnection.Close();     //关闭数据库
-            Response.Write("<script>alert('错误信息！ " + eX.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + eX.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }
     protected void ContDateS_DayRender(object sender, DayRenderEventArgs e)
@@ -460,13 +460,13 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
         catch (OleDbException eS)
         {
             myConnection.Close();     //关闭数据库
-            Response.Write("<script>alert('提示信息！ " + eS.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + eS.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (System.Exception eX)
         {
 
 
-            Response.Write("<script>alert('错误信息！ " + eX.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + eX.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
 
     }

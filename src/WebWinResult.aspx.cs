@@ -156,12 +156,12 @@ public partial class adminZ_WebOter_WebWinResult : System.Web.UI.Page
         catch (System.Data.OleDb.OleDbException e1)
         {
             myConnection.Close();
-            Response.Write("<script>alert('提示信息！ " + e1.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + e1.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception e1)
         {
             myConnection.Close();
-            Response.Write("<script>alert('错误信息！ " + e1.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + e1.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }
 

@@ -165,12 +165,12 @@ public partial class adminZ_WebOter_admin_EditChip : System.Web.UI.Page
         {
             // Single quotes and CRLF are stripped from the message so it fits inside the quoted
             // alert script.
-            Response.Write("<script>alert('提示信息！ " + oleError.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + oleError.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
             myConnection.Close();
         }
         catch (Exception Error)
         {
-            Response.Write("<script>alert('错误信息！ " + Error.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + Error.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
             if (myConnection != null) myConnection.Close();
         }
     }

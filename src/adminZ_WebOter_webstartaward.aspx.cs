@@ -448,7 +448,7 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         }
         catch (OleDbException oleError)
         {
-            Response.Write("<script>alert('提示信息！ " + oleError.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + oleError.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
             // After a failure, the transaction is rolled back whenever one was started, and the
             // connection is closed.
             if (MyTrans != null) MyTrans.Rollback();
@@ -456,7 +456,7 @@ public partial class adminZ_WebOter_webstartaward : System.Web.UI.Page
         }
         catch (Exception Error)
         {
-            Response.Write("<script>alert('错误信息！ " + Error.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + Error.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
             if (MyTrans != null) MyTrans.Rollback();
             if (myConnection != null) myConnection.Close();
         }

@@ -294,7 +294,7 @@ public class adminZ_WebOter_webstartwin : System.Web.UI.Page, System.Web.Session
         {
             //系統訊息
             //錯誤訊息
-            Response.Write("<script>alert('错误信息！\\r\\n" + SyEx1.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('错误信息！\\r\\n" + SyEx1.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
 
             // There is no finally block, so each catch closes the connection itself if it is still
             // open.
@@ -305,7 +305,7 @@ public class adminZ_WebOter_webstartwin : System.Web.UI.Page, System.Web.Session
         }
         catch (Exception ex)
         {
-            Response.Write("<script>alert('错误信息！\\r\\n" + ex.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！\\r\\n" + ex.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
 
             if (myConnection.State == System.Data.ConnectionState.Open)
             {

@@ -110,12 +110,12 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
         catch (System.Data.OleDb.OleDbException err)
         {
             //数据库错误
-            Response.Write("<script>alert('提示信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + err.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception err)
         {
             //错误提示
-            Response.Write("<script>alert('错误信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + err.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
 
     }
@@ -375,12 +375,12 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
         catch (System.Data.OleDb.OleDbException err)
         {
             //数据库错误
-            Response.Write("<script>alert('提示信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + err.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception err)
         {
             //错误提示
-            Response.Write("<script>alert('错误信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + err.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }
 
@@ -470,12 +470,12 @@ public class adminZ_WebOter_ztoday_chip_list : System.Web.UI.Page
         catch (System.Data.OleDb.OleDbException err)
         {
             //数据库错误
-            Response.Write("<script>alert('提示信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
+            Response.Write("<script>alert('提示信息！ " + err.Message.Replace("'", " ").Replace("\r\n", " ") + " ')</script>");
         }
         catch (Exception err)
         {
             //错误提示
-            Response.Write("<script>alert('错误信息！ " + err.Message.ToString().Replace("'", " ").Replace("\r\n", " ") + "')</script>");
+            Response.Write("<script>alert('错误信息！ " + err.Message.Replace("'", " ").Replace("\r\n", " ") + "')</script>");
         }
     }
 
