@@ -387,9 +387,8 @@ public partial class adminZ_WebOter_WebAwardNext : System.Web.UI.Page
             }
             if (Session["AdminLevel"].ToString() == "0")
             {
-                string coNo=Session["CoNo"].ToString();
                 SystemItemClass Itemclass = new SystemItemClass();
-                Itemclass.LoginCheck(this.Page, coNo, "d3", myConnection);
+                Itemclass.LoginCheck(this.Page, Session["CoNo"].ToString(), "d3", myConnection);
             }
             myConnection.Close();     //关闭数据库
         }

@@ -113,7 +113,7 @@ public partial class adminZ_WebOter_admin_EditChip : System.Web.UI.Page
         }
 
         System.Data.OleDb.OleDbCommand myCommand = new OleDbCommand(strSql, myConnection);
-        myCommand.Parameters.AddWithValue("@Sysid", Convert.ToString(Request.QueryString["ChipId"]));
+        myCommand.Parameters.AddWithValue("@Sysid", Request.QueryString["ChipId"]);
         myCommand.Parameters.AddWithValue("@CoNo", Convert.ToString(Session["CoNo"]));
         System.Data.OleDb.OleDbDataReader myReader = myCommand.ExecuteReader();
         while (myReader.Read())
